@@ -290,6 +290,15 @@ namespace ZenviNo
                 HTuple end = new HTuple();
                 HTuple startX = new HTuple();
                 HTuple startY = new HTuple();
+                // An empty list gets the default rectangle before L_regions[0] is read below.
+                if (L_regions.Count == 0)
+                {
+                    UI_CheckCollid.Instance.hWindow_Final1.viewWindow.genRect1(50, 50, 400, 400, ref L_regions);
+                }
+                else
+                {
+                    UI_CheckCollid.Instance.hWindow_Final1.viewWindow.displayROI(L_regions);
+                }
                 // This is the same corner move as in ExeModule, but the results here are not used
                 // afterwards.
                 if (point1.Point.X != 0)
@@ -321,17 +330,6 @@ namespace ZenviNo
                     startX = L_regions[0].getModelData()[2];
                     startY = L_regions[0].getModelData()[3];
                 }
-                // L_regions[0] has already been read above, so an empty list throws before this
-                // point and goes to the empty catch.
-                if (L_regions.Count == 0)
-                {
-                    UI_CheckCollid.Instance.hWindow_Final1.viewWindow.genRect1(50, 50, 400, 400, ref L_regions);
-                }
-                else
-                {
-                    UI_CheckCollid.Instance.hWindow_Final1.viewWindow.displayROI(L_regions);
-                }
-                
                 UI_CheckCollid.Instance.regions = L_regions;
                 if (L_result0.Count != 0)
                 {
@@ -370,9 +368,9 @@ namespace ZenviNo
                 HRegion obj;
                 int rowindex = e.RowIndex;
                 int id = Convert.ToInt32(UI_CheckCollid.Instance.dgv_matchResult.Rows[rowindex].Cells[0].Value);
-                // The grid shows slice numbers that start at 1. Listregion index id is the probe
-                // for slice id - 1 plus one step, because index 0 is the seed probe.
-                obj = Listregion[id];
+                // The grid shows slice numbers that start at 1, and slice id was measured on
+                // Listregion[id - 1].
+                obj = Listregion[id - 1];
                 UI_CheckCollid.Instance.hWindow_Final1.DispObj(obj, "orange");
             }
             catch (Exception ex)
@@ -510,10 +508,9 @@ namespace ZenviNo
 
                     threshold = tempputImage.Threshold(Minthron, Maxthron);
 
-                    // Connection returns a new region, and that result is discarded here.
-                    // SelectShape below therefore works on the whole threshold result as a single
-                    // region, so its area test is applied to all glue pixels together.
-                    threshold.Connection();
+                    // Connection splits the threshold result into its blobs, so SelectShape below
+                    // keeps or drops each blob by its own area.
+                    threshold = threshold.Connection();
 
                     Cholidregion = threshold.SelectShape("area", "and", Minacear, Maxacear);
 

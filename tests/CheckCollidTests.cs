@@ -41,5 +41,35 @@ namespace ZenviNo.Tests
             Assert.Equal(new double[] { 50, 50, 400, 400 }, Enumerable.Range(0, 4).Select(i => (double)tool.L_regions[0].getModelData()[i]));
             Assert.Equal(0, tool.final_region.Area.Length);
         }
+
+        /// <summary>
+        /// 按程序的启动方式打开主窗口，从工具箱给流程1 添加胶宽检测，并打开它的设置窗口
+        /// </summary>
+        private static CheckCollid Open(params Rectangle[] dark)
+        {
+            Program.Start(new[] { Picture(dark) }).Show();
+            ((ToolStripMenuItem)UI_Tool.M_instance.MainMenuStrip.Items["检测识别"]).DropDownItems[0].PerformClick();
+            CheckCollid tool = (CheckCollid)Cthread.Jobs[0].Tools[0];
+            UI_CheckCollid.Instance.Open(tool);
+            return tool;
+        }
+
+        [Fact]
+        public void SpeckBelowMinacearDoesNotWidenSlices()
+        {
+            CheckCollid tool = Open(bead, new Rectangle(100, 100, 10, 10));
+            UI_CheckCollid.Instance.btnRun.PerformClick();
+            Assert.Equal(19.0, tool.MaxCollid);
+        }
+
+        [Fact]
+        public void LoadFromGivesEmptyRegionsTheDefaultRectangle()
+        {
+            CheckCollid tool = Open(bead);
+            tool.L_regions.Clear();
+            UI_CheckCollid.Instance.Open(tool);
+            Assert.Equal(400.0, (double)tool.L_regions[0].getModelData()[3]);
+            Assert.Equal(128, UI_CheckCollid.Instance.cNumericUpDown3.Value);
+        }
     }
 }
