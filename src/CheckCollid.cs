@@ -649,9 +649,14 @@ namespace ZenviNo
                     }
 
                     // A slice that meets no glue is left out of the minimum, the maximum and the
-                    // sum. If no slice meets glue, Count is 0 and the average becomes NaN.
-                    // Mincollid then stays at 100000 and MaxCollid at -1, so the minimum-limit
-                    // check below still passes.
+                    // sum. If no slice meets glue, there is no width to check or publish, so the
+                    // run fails here.
+                    if (Listcolid.Count == 0)
+                    {
+                        UI_Out.M_instance.Output("未检测到胶体", Color.Red);
+
+                        return false;
+                    }
                     ArgCollid = SumCollid / Listcolid.Count;
 
                     if (UI_CheckCollid.Instance.Visible)

@@ -133,6 +133,15 @@ namespace ZenviNo.Tests
             Assert.Contains("胶宽检测1 运行成功", UI_Out.M_instance.Text);
         }
 
+        [Fact]
+        public void JobRunWithoutGlueFails()
+        {
+            Open();
+            UI_Tool.M_instance.MainMenuStrip.Items[0].PerformClick();
+            Assert.Contains("胶宽检测1 运行失败", UI_Out.M_instance.Text);
+            Assert.DoesNotContain(Cthread.Jobs[0].OutPuts.Keys, link => link.StartsWith("胶宽检测1."));
+        }
+
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
