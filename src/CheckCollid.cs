@@ -241,10 +241,10 @@ namespace ZenviNo
                         }
                         catch
                         {
-                            // A single pose is added to L_result0, so the Count checks in DataUp
-                            // and LoadFrom treat it like a list.
+                            // A single pose becomes a new one-entry L_result0, so the Count
+                            // checks in DataUp and LoadFrom treat it like a list.
                             L_result1 = (XYU)sender1;
-                            L_result0.Add(L_result1);
+                            L_result0 = new List<XYU> { L_result1 };
                             point1.Point.X = L_result1.Point.X;
                             point1.Point.Y = L_result1.Point.Y;
                             point1.U = L_result1.U;
@@ -300,8 +300,9 @@ namespace ZenviNo
                     UI_CheckCollid.Instance.hWindow_Final1.viewWindow.displayROI(L_regions);
                 }
                 // This is the same corner move as in ExeModule, but the results here are not used
-                // afterwards.
-                if (point1.Point.X != 0)
+                // afterwards. Without a template pose yet, it is skipped, and templatePose is
+                // filled below.
+                if (point1.Point.X != 0 && templatePose.Count > 0)
                 {
                     HTuple homMat2D;
                     HOperatorSet.VectorAngleToRigid(
@@ -549,10 +550,10 @@ namespace ZenviNo
 
                     // D is the integer step between probes and truncates, so the last probes can
                     // stop short of column2. Example: a span of 1050 with CheckLength 100 gives D
-                    // = 10. A span smaller than CheckLength gives D = 0, and every probe then
-                    // covers the same columns. CheckLength must not be zero, or this division
-                    // throws.
-                    int D = (column2 - column1) / CheckLength;
+                    // = 10. A span smaller than CheckLength still steps one column, and the
+                    // probes past column2 meet no glue. CheckLength must not be zero, or this
+                    // division throws.
+                    int D = Math.Max(1, (column2 - column1) / CheckLength);
 
                     HRegion s1 = new HRegion();
 
