@@ -203,14 +203,14 @@ namespace ZenviNo
             {
                 if (unitCell == null)
                 {
-                    unitCell = GetJoeName();
+                    unitCell = GetJob();
                 }
 
                 if (Linkstring != null)
                 {
                     DataType type = UI_CheckCollid.Instance.linkControls1.DataType;
 
-                    sender = unitCell.GeOutPutParamByName(Linkstring, type);
+                    sender = unitCell.GetOutPutParamByName(Linkstring, type);
 
                     intputImage = (HImage)sender;
                 }
@@ -220,7 +220,7 @@ namespace ZenviNo
 
                     // The linked pose output can be either a List<XYU> or a single XYU. The cast
                     // failing on the list case is what selects the single-pose path.
-                    sender1 = unitCell.GeOutPutParamByName(Linkstring1, type);
+                    sender1 = unitCell.GetOutPutParamByName(Linkstring1, type);
                     if (sender1 == null)
                     {
                         UI_Out.M_instance.Output("链接模块不存在", Color.Red);

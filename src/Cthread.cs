@@ -54,7 +54,7 @@ namespace ZenviNo
         /// <summary>
         /// 链接为 link、类型为 type 的输出，没有则为 null
         /// </summary>
-        public object GeOutPutParamByName(string link, DataType type)
+        public object GetOutPutParamByName(string link, DataType type)
         {
             return OutPuts.TryGetValue(link, out KeyValuePair<string, object> output) && output.Key == type.ToString() ? output.Value : null;
         }
@@ -65,7 +65,7 @@ namespace ZenviNo
         public void Run()
         {
             UI_CheckCollid.Instance.Hide();
-            UI_Tool.M_instance.hwc_imageWindow.HobjectToHimage((HImage)GeOutPutParamByName(GetoneImage(), DataType.Image));
+            UI_Tool.M_instance.hwc_imageWindow.HobjectToHimage((HImage)GetOutPutParamByName(GetoneImage(), DataType.Image));
             foreach (ToolBase tool in Tools)
             {
                 bool ok = tool.ExeModule();

@@ -47,7 +47,7 @@ namespace ZenviNo
             job = Cthread.FindJobByName(UI_Tool.M_instance.jobView.SelectedNode.Text);
         }
 
-        public Cthread GetJoeName()
+        public Cthread GetJob()
         {
             return job;
         }

@@ -72,7 +72,7 @@ namespace ZenviNo
         private void FillLinks(LinkControls link)
         {
             link.Items.Clear();
-            foreach (KeyValuePair<string, KeyValuePair<string, object>> output in tool.GetJoeName().OutPuts)
+            foreach (KeyValuePair<string, KeyValuePair<string, object>> output in tool.GetJob().OutPuts)
             {
                 if (output.Value.Key == link.DataType.ToString())
                     link.Items.Add(output.Key);

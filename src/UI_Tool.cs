@@ -64,7 +64,7 @@ namespace ZenviNo
         private void ShowJob()
         {
             Cthread job = SelectedJob;
-            hwc_imageWindow.HobjectToHimage((HImage)job.GeOutPutParamByName(job.GetoneImage(), DataType.Image));
+            hwc_imageWindow.HobjectToHimage((HImage)job.GetOutPutParamByName(job.GetoneImage(), DataType.Image));
             toolList.Items.Clear();
             foreach (ToolBase tool in job.Tools)
                 toolList.Items.Add(tool.ModuleParam.ModuleName);
