@@ -37,13 +37,13 @@ namespace ZenviNo
         /// 输入图像
         /// </summary>
         [NonSerialized]
-        private HImage intputImage;
+        private HImage inputImage;
 
         /// <summary>
         /// 临时图像
         /// </summary>
         [NonSerialized]
-        private HImage tempputImage;
+        private HImage tempImage;
 
         internal string Linkstring = null;
         internal string Linkstring1 = null;
@@ -137,7 +137,7 @@ namespace ZenviNo
         private List<HRegion> Listregion = new List<HRegion>();
 
         [NonSerialized]
-        private HRegion Cholidregion = new HRegion();
+        private HRegion Collidregion = new HRegion();
 
         internal int CheckLength = 100;
 
@@ -212,7 +212,7 @@ namespace ZenviNo
 
                     sender = unitCell.GetOutPutParamByName(Linkstring, type);
 
-                    intputImage = (HImage)sender;
+                    inputImage = (HImage)sender;
                 }
                 if (Linkstring1 != null)
                 {
@@ -251,14 +251,14 @@ namespace ZenviNo
                         }
                     }
                 }
-                if (intputImage != null)
+                if (inputImage != null)
                 {
                     if (UI_CheckCollid.Instance.Visible)
                     {
                         // The image is shown only when this tool belongs to the job that is open.
                         if (unitCell.jobName == Cthread.FindJobByName(UI_Tool.M_instance.jobView.SelectedNode.Text).jobName)
                         {
-                            UI_CheckCollid.Instance.hWindow_Final1.HobjectToHimage(intputImage);
+                            UI_CheckCollid.Instance.hWindow_Final1.HobjectToHimage(inputImage);
                         }
                     }
                 }
@@ -365,7 +365,7 @@ namespace ZenviNo
                 {
                     return;
                 }
-                UI_CheckCollid.Instance.hWindow_Final1.HobjectToHimage(intputImage);
+                UI_CheckCollid.Instance.hWindow_Final1.HobjectToHimage(inputImage);
                 HRegion obj;
                 int rowindex = e.RowIndex;
                 int id = Convert.ToInt32(UI_CheckCollid.Instance.dgv_matchResult.Rows[rowindex].Cells[0].Value);
@@ -379,7 +379,7 @@ namespace ZenviNo
                 Log.SaveError(ex);
             }
         }
-        internal void Drawregionm()
+        internal void DrawRegion()
         {
             try
             {
@@ -479,7 +479,7 @@ namespace ZenviNo
                     startX = L_regions[0].getModelData()[2];
                     startY = L_regions[0].getModelData()[3];
                 }
-                if (intputImage == null)
+                if (inputImage == null)
                 {
                     UI_Out.M_instance.Output("输入图像有误", Color.Red);
                     return false;
@@ -500,28 +500,28 @@ namespace ZenviNo
                     // what is left.
                     outRectangle1 = outRectangle1.Difference(final_region);
                 }
-                tempputImage = intputImage.ReduceDomain(outRectangle1);
+                tempImage = inputImage.ReduceDomain(outRectangle1);
 
                 SearchReg = new HRegion();
-                if (tempputImage != null && tempputImage.IsInitialized())
+                if (tempImage != null && tempImage.IsInitialized())
                 {
 
 
-                    threshold = tempputImage.Threshold(Minthron, Maxthron);
+                    threshold = tempImage.Threshold(Minthron, Maxthron);
 
                     // Connection splits the threshold result into its blobs, so SelectShape below
                     // keeps or drops each blob by its own area.
                     threshold = threshold.Connection();
 
-                    Cholidregion = threshold.SelectShape("area", "and", Minacear, Maxacear);
+                    Collidregion = threshold.SelectShape("area", "and", Minacear, Maxacear);
 
                     if (UI_CheckCollid.Instance.Visible)
-                        UI_CheckCollid.Instance.hWindow_Final1.DispObj(Cholidregion, "#f300f0");
+                        UI_CheckCollid.Instance.hWindow_Final1.DispObj(Collidregion, "#f300f0");
                     else
                     {
                         if (!Operatoolrun)
                         {
-                            GetImageWindowControl().hwc_imageWindow.DispObj(Cholidregion, "#f300f0");
+                            GetImageWindowControl().hwc_imageWindow.DispObj(Collidregion, "#f300f0");
                         }
                     }
                     // The SearchRegion getter also pulls the current ROI out of L_regions as a
@@ -598,7 +598,7 @@ namespace ZenviNo
                         HRegion temp_region = Listregion[i];
                          
                         HRegion tempSkeleton = temp_region.Skeleton();
-                        s1 = tempSkeleton.Intersection(Cholidregion);
+                        s1 = tempSkeleton.Intersection(Collidregion);
                         s1.GetRegionPoints(out Ro, out Co);
 
                         if (Ro.Length > 0)
@@ -684,7 +684,7 @@ namespace ZenviNo
 
                         return false;
                     }
-                    AddOutPutParam("胶体轮廓", DataType.Region.ToString(), Cholidregion);
+                    AddOutPutParam("胶体轮廓", DataType.Region.ToString(), Collidregion);
                     AddOutPutParam("边缘轮廓起点", DataType.XldContour.ToString(), Linexld);
                     AddOutPutParam("边缘轮廓末点", DataType.XldContour.ToString(), Linexld1);
                     AddOutPutParam("最小胶宽", DataType.Double.ToString(), Mincollid * Scalepix);

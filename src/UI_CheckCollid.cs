@@ -40,7 +40,7 @@ namespace ZenviNo
             cNumericUpDown6.ValueChanged += (s, e) => tool.Mincollidvalue = cNumericUpDown6.Value;
             cNumericUpDown8.ValueChanged += (s, e) => tool.Maxcollidvalue = cNumericUpDown8.Value;
             btnTemplate.Click += (s, e) => tool.DataUp();
-            btnMask.Click += (s, e) => tool.Drawregionm();
+            btnMask.Click += (s, e) => tool.DrawRegion();
             btnRun.Click += (s, e) => tool.ExeModule();
             dgv_matchResult.CellClick += (s, e) => tool.ClickResultDgv(e);
             FormClosing += (s, e) =>
