@@ -181,11 +181,9 @@ namespace ZenviNo
                 UI_CheckCollid.Instance.hWindow_Final1.viewWindow.genRect1(50, 50, 400, 400, ref L_regions);
               
                 UI_CheckCollid.Instance.regions = L_regions;
-                HRegion se = new HRegion();
                 // The default brush is a circle of radius 30 used for drawing the exclusion
                 // region.
-                se.GenCircle(50, 50, 30);
-                brush_region = se;
+                brush_region.GenCircle(50, 50, 30);
 
                 // The exclusion region starts empty, so nothing is cut from the search area until
                 // the user draws one.
@@ -366,13 +364,10 @@ namespace ZenviNo
                     return;
                 }
                 UI_CheckCollid.Instance.hWindow_Final1.HobjectToHimage(inputImage);
-                HRegion obj;
-                int rowindex = e.RowIndex;
-                int id = Convert.ToInt32(UI_CheckCollid.Instance.dgv_matchResult.Rows[rowindex].Cells[0].Value);
+                int id = Convert.ToInt32(UI_CheckCollid.Instance.dgv_matchResult.Rows[e.RowIndex].Cells[0].Value);
                 // The grid shows slice numbers that start at 1, and slice id was measured on
                 // Listregion[id - 1].
-                obj = Listregion[id - 1];
-                UI_CheckCollid.Instance.hWindow_Final1.DispObj(obj, "orange");
+                UI_CheckCollid.Instance.hWindow_Final1.DispObj(Listregion[id - 1], "orange");
             }
             catch (Exception ex)
             {
@@ -641,11 +636,9 @@ namespace ZenviNo
                                 }
                             }
 
-                            HXLD Lines = new HXLD(hXLD);
-                            Linexld.Add(Lines);
+                            Linexld.Add(new HXLD(hXLD));
 
-                            HXLD Lines1 = new HXLD(hXLD1);
-                            Linexld1.Add(Lines1);
+                            Linexld1.Add(new HXLD(hXLD1));
                         }
                     }
 
